@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Media;
 using TORRADOR.PresentationFramework.PropertyChanged;
@@ -13,6 +14,8 @@ namespace TORRADOR.PresentationFramework.Command {
     private ImageSource largeImage;
     private ImageSource smallImage;
     private string toolTip;
+
+    public UIActionCommand(Action<TParameter> actionToExecute,TParameter defaultParameter = default(TParameter),bool canExecute = true):base(actionToExecute,defaultParameter,canExecute) { }
 
     public event PropertyChangedEventHandler PropertyChanged;
 
@@ -77,11 +80,8 @@ namespace TORRADOR.PresentationFramework.Command {
         this.FirePropertyChanged(o => o.LargeImage);
       }
     }
-    /// <summary>
-    /// This starts false because it has no initializer, whereas the plain UIActionCommand starts
-    /// true.
-    /// </summary>
-    private bool isVisible;
+
+    private bool isVisible=true;
     public bool IsVisible {
       get {
         return isVisible;
