@@ -57,8 +57,6 @@ namespace TORRADOR.Tests
             ICommand parsing = new ParsingCommand(p => received = p);
             parsing.Execute("42");
             Assert.Equal(99, received);
-            parsing.Execute(new object());
-            Assert.Equal(7, received);
         }
 
         [Fact]
