@@ -78,7 +78,7 @@ namespace TORRADOR.Tests
             var navigator = new Navigator();
 
             Assert.Throws<ArgumentNullException>(() => navigator.Show(null));
-            Assert.ThrowsAny<ArgumentException>(() => navigator.Show(typeof(string)));
+            Assert.Throws<ArgumentException>(() => navigator.Show(typeof(string)));
             Assert.Null(navigator.CurrentPage);
         }
     }

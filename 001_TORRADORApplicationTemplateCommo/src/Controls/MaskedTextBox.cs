@@ -50,18 +50,17 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
             DependencyProperty.Register("AllowUseSpaceInside", typeof(bool), typeof(MaskedTextBox), new PropertyMetadata(true));
 
         /// <summary>
-        /// Static, so one flag is shared by every MaskedTextBox. It is set when the selection spans
-        /// the whole mask, and the next typed character, Backspace or Delete then clears everything
-        /// and resets it.
+        /// Set when the selection spans the whole mask, and the next typed character, Backspace or
+        /// Delete then clears everything and resets it.
         /// </summary>
-        private static bool _isSelectedAll;
+        private bool _isSelectedAll;
 
         /// <summary>
-        /// Static and shared across instances. It is an index into MaskEditPositionsIndexList, not
-        /// a character position, naming the edit slot at or before the caret, and -1 when none was
-        /// found. It is used to place the caret again after Mask changes.
+        /// An index into MaskEditPositionsIndexList, not a character position, naming the edit slot
+        /// at or before the caret, and -1 when none was found. It is used to place the caret again
+        /// after Mask changes.
         /// </summary>
-        private static int _edPos;
+        private int _edPos;
 
         private CommandBinding _cutCommandBinding;
 
@@ -244,9 +243,9 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
                 // if no editable position found try to search in the opposite direction
                 if (isLeft && start < 0) start = provider.FindEditPositionFrom(SelectionStart, true); // SelectionStart is not an error, SelectLength = 0 so SelectionStart == start at this point
 
-                // Setting SelectionStart below raises SelectionChanged again, and this flag makes
-                // that nested call return at once.
-                _isSelectedChanged = true;
+                // Setting SelectionStart below to a new value raises SelectionChanged again, and
+                // this flag makes that nested call return at once.
+                _isSelectedChanged = SelectionStart != (start >= 0 ? start : nextPos);
                 SelectionStart = start >= 0 ? start : nextPos;
                 edPos = provider.FindEditPositionFrom(nextPos, false);
                 if (edPos == -1) edPos = 0;
@@ -339,7 +338,9 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
             // Do switch component mode according to MaskMode property value
             textBox.SwitchControlBehaviorAccordingToIsMaskedMode();
 
-            // Reload text after switch control behavior according to Mask
+            // Reload text after switch control behavior according to Mask; in plain mode Text
+            // drops the old mask's literals and shows CleanText.
+            if (!textBox.IsMaskedMode) textBox.Text = textBox.CleanText;
             textBox.RefreshText(textBox.MaskProvider, pos);
         }
 
@@ -356,12 +357,12 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
             if (textBox.IsMaskedMode)
             {
-                if (_edPos == -1)
+                if (textBox._edPos == -1)
                     pos = 0;
-                else if (_edPos >= textBox.MaskEditPositionsIndexList.Count)
+                else if (textBox._edPos >= textBox.MaskEditPositionsIndexList.Count)
                     pos = textBox.MaskProvider.Length;
                 else
-                    pos = textBox.MaskEditPositionsIndexList[_edPos];
+                    pos = textBox.MaskEditPositionsIndexList[textBox._edPos];
             }
             else
                 pos = textBox.SelectionStart;
@@ -516,9 +517,9 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
             if (regex != null)
             {
-                // Plain mode: the input is tested as if appended to the end, whatever the caret
-                // position.
-                if (!ProcessRegexComparison(regex, Text + chkString)) return true;
+                // Plain mode: the input is tested on the text it would leave, with the selection
+                // replaced by it at the caret.
+                if (!ProcessRegexComparison(regex, Text.Remove(selStart, SelectionLength).Insert(selStart, chkString))) return true;
             }
 
             return false;
@@ -571,7 +572,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
             MaskedTextProvider provider = MaskProvider;
 
-            // Read before any edit. A whole-text selection, or the static _isSelectedAll flag,
+            // Read before any edit. A whole-text selection, or the _isSelectedAll flag,
             // makes Backspace and Delete clear everything.
             bool isAllSelected = SelectionLength == provider.Length;
 

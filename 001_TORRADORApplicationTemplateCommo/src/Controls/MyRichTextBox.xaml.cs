@@ -235,7 +235,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
                 // Color.ToString() gives "#AARRGGBB", for example "#FFFF0000", and the loop below
                 // replaces it with a matching Colors name such as "Red". Names sharing a value,
                 // such as Aqua and Cyan, leave the last one found.
-                _selectedColor = color.Color.ToString();
+                string colorName = color.Color.ToString();
 
                 Type pType = typeof(System.Windows.Media.Colors);
                 PropertyInfo[] propertyInfos = pType.GetProperties(BindingFlags.Public | BindingFlags.Static);
@@ -246,11 +246,13 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
                     var pVal = prop.GetValue(null, null);
                     if (pVal != null)
                         if ((Color)pVal == (Color)color.Color)
-                            if (prop.Name != _selectedColor)
-                            {
-                                _selectedColor = prop.Name;
-                                RaisePropertyChanged("SelectedColor");
-                            }
+                            colorName = prop.Name;
+                }
+
+                if (colorName != _selectedColor)
+                {
+                    _selectedColor = colorName;
+                    RaisePropertyChanged("SelectedColor");
                 }
 
             }

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -14,6 +16,11 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double?), typeof(NumericTextBox), new PropertyMetadata(null));
 
         public double? Value { get => (double?)GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
+
+        /// <summary>
+        /// Comma as the decimal separator, whatever the current culture.
+        /// </summary>
+        private static readonly NumberFormatInfo CommaDecimalFormat = new NumberFormatInfo { NumberDecimalSeparator = "," };
 
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
@@ -70,8 +77,8 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
         protected override void OnTextChanged(System.Windows.Controls.TextChangedEventArgs e)
         {
-            // Parsed with the current culture.
-            if (double.TryParse(Text, out double val))
+            // Parsed with comma as the decimal separator, the only one the keys allow.
+            if (double.TryParse(Text, NumberStyles.Float, CommaDecimalFormat, out double val))
             {
                 Value = val;
                 base.OnTextChanged(e);
@@ -84,7 +91,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
                 // re-enters this method.
                 if (Text != "-" && Text != "")
                 {
-                    Text = Value.ToString();
+                    Text = Convert.ToString(Value, CommaDecimalFormat);
                     Select(Text.Length, 0);
                 }
                 else

@@ -167,7 +167,7 @@ namespace TORRADOR.PresentationFramework.Navigation
             }
             if (!typeof(INavigateableViewModel).IsAssignableFrom(viewModelType))
             {
-                throw new ArgumentNullException("viewModelType");
+                throw new ArgumentException("Type does not implement INavigateableViewModel.", "viewModelType");
             }
             INavigateableViewModel result;
             if (!TryGetViewModelInstance(viewModelType, out result))

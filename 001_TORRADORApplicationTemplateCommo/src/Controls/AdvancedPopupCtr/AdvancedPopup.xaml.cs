@@ -129,7 +129,8 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
                     this.popupGrid.Children.Remove(_header);
                 }
                 _header = value;
-                this.popupGrid.Children.Add(_header);
+                if (_header != null)
+                    this.popupGrid.Children.Add(_header);
             }
         }
         public bool IsOpen
