@@ -11,25 +11,19 @@ namespace TORRADOR.PresentationFramework {
         /// </summary>
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification="This version of code analysis does not understand the Conditional attribute.")]
         public static PropertyInfo ExtractPropertyInfo<TObject, TPropType>(Expression<Func<TObject, TPropType>> propertySelector) {
-            PropertyInfo info;
-            ExpressionType nodeType = propertySelector.Body.NodeType;
-            
-
-            if (nodeType == ExpressionType.MemberAccess) {
+            if (propertySelector.Body.NodeType == ExpressionType.MemberAccess) {
                 MemberExpression memberExpr = (MemberExpression)propertySelector.Body;
                 // Field access also parses as MemberAccess, so this rejects fields with
                 // ArgumentException.
                 if (memberExpr.Member.MemberType != MemberTypes.Property) {
                     throw new ArgumentException("Invalid property selector!", "propertySelector");
                 }
-                info = (PropertyInfo)memberExpr.Member;
+                return (PropertyInfo)memberExpr.Member;
             } else {
                 // Bodies such as method calls or boxing conversions of value-type properties are
                 // not MemberAccess and end up here.
                 throw new NotSupportedException();
             }
-            
-            return info;
         }
 
     }

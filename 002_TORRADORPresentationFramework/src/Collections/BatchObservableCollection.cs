@@ -134,8 +134,7 @@ namespace TORRADOR.PresentationFramework.Collections
 			var caught = propertyChanged;
 			if (caught != null)
 			{
-				var e = new PropertyChangedEventArgs(propertyName);
-				caught(this, e);
+				caught(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 		protected void FireCollectionChanged(NotifyCollectionChangedEventArgs e)
@@ -180,7 +179,7 @@ namespace TORRADOR.PresentationFramework.Collections
 			ClearItems();
 			foreach (var item in items)
 			{
-				InsertItem(Count, item); ;
+				InsertItem(Count, item);
 			}
 
 			FirePropertyChanged("Count");

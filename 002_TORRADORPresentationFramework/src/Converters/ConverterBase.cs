@@ -77,8 +77,7 @@ namespace TORRADOR.PresentationFramework.Converters
                 sourceVal = (TSource)value;
             }
 
-            var result = OnConvert(sourceVal, culture);
-            return result;
+            return OnConvert(sourceVal, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -109,8 +108,7 @@ namespace TORRADOR.PresentationFramework.Converters
                     string.Format("Wrong value '{0}' of type '{1}' to convert.", value, value.GetType()), "value");
             }
 
-            var result = OnConvertBack((TTarget)value, culture);
-            return result;
+            return OnConvertBack((TTarget)value, culture);
         }
 
         #endregion

@@ -112,8 +112,7 @@ namespace TORRADOR.PresentationFramework.Converters
                 parameterVal = (TParameter) parameter;
             }
 
-            var result = OnConvert(sourceVal, parameterVal, culture);
-            return result;
+            return OnConvert(sourceVal, parameterVal, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -159,8 +158,7 @@ namespace TORRADOR.PresentationFramework.Converters
                     "parameter");
             }
 
-            var result = OnConvertBack((TTarget) value, (TParameter) parameter, culture);
-            return result;
+            return OnConvertBack((TTarget) value, (TParameter) parameter, culture);
         }
 
         #endregion

@@ -44,14 +44,12 @@ namespace TORRADOR.PresentationFramework.Navigation
         /// </summary>
         public static TransitionArgs ToPage<TViewModel>()
         {
-            var result = new TransitionArgs(TransitionType.SpecificPage, typeof(TViewModel), null);
-            return result;            
+            return new TransitionArgs(TransitionType.SpecificPage, typeof(TViewModel), null);
         }
 
         public static TransitionArgs ToPage<TViewModel>(object data)
         {
-            var result = new TransitionArgs(TransitionType.SpecificPage, typeof(TViewModel), data);
-            return result;
+            return new TransitionArgs(TransitionType.SpecificPage, typeof(TViewModel), data);
         }
 
         /// <summary>
@@ -59,14 +57,12 @@ namespace TORRADOR.PresentationFramework.Navigation
         /// </summary>
         public static TransitionArgs ToNextPage()
         {
-            var result = new TransitionArgs(TransitionType.NextPage, null, null);
-            return result;
+            return new TransitionArgs(TransitionType.NextPage, null, null);
         }
 
         public static TransitionArgs ToNextPage(object data)
         {
-            var result = new TransitionArgs(TransitionType.NextPage, null, data);
-            return result;
+            return new TransitionArgs(TransitionType.NextPage, null, data);
         }
 
         /// <summary>
@@ -74,14 +70,12 @@ namespace TORRADOR.PresentationFramework.Navigation
         /// </summary>
         public static TransitionArgs ToPrevPage()
         {
-            var result = new TransitionArgs(TransitionType.PrevPage, null, null);
-            return result;
+            return new TransitionArgs(TransitionType.PrevPage, null, null);
         }
 
         public static TransitionArgs ToPrevPage(object data)
         {
-            var result = new TransitionArgs(TransitionType.PrevPage,  null, data);
-            return result;
+            return new TransitionArgs(TransitionType.PrevPage, null, data);
         }
     }
 }

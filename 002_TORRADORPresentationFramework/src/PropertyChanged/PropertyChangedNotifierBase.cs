@@ -49,10 +49,9 @@ namespace TORRADOR.PresentationFramework.PropertyChanged
 			var caught = propertyChanged;
 			if (caught != null)
 			{
-				var e = new PropertyChangedEventArgs(propertyName);
-				caught(this, e);
+				caught(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 
-   }
+	}
 }

@@ -22,9 +22,7 @@ namespace TORRADOR.PresentationFramework.PropertyChanged
             {
                 throw new ArgumentNullException("obj");
             }
-            var prop = ExpressionHelper.ExtractPropertyInfo(propertySelector);
-            var propName = prop.Name;
-            obj.FirePropertyChanged(propName);
+            obj.FirePropertyChanged(ExpressionHelper.ExtractPropertyInfo(propertySelector).Name);
         }
 
         /// <summary>
@@ -39,17 +37,14 @@ namespace TORRADOR.PresentationFramework.PropertyChanged
                 throw new ArgumentNullException("source");
             }
             var property = ExpressionHelper.ExtractPropertyInfo(propertySelector);
-            var propertyChangedObservable =
-                Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(
-                    ToPropertyChangedEventHandler<TObject, TPropType>,
+            return Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(
+                    ToPropertyChangedEventHandler,
                     h => source.PropertyChanged += h, h => source.PropertyChanged -= h)
                 .Where(ev => ev.EventArgs.PropertyName == property.Name)
                 .Select(ev => (TPropType)property.GetValue(source, null));
-
-            return propertyChangedObservable;
         }
 
-        private static PropertyChangedEventHandler ToPropertyChangedEventHandler<TObject, TPropType>(EventHandler<PropertyChangedEventArgs> h) where TObject : class, INotifyPropertyChanged
+        private static PropertyChangedEventHandler ToPropertyChangedEventHandler(EventHandler<PropertyChangedEventArgs> h)
         {
             return new PropertyChangedEventHandler(h.Invoke);
         }
