@@ -796,7 +796,6 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
                     return null;
                 if (Mask is null)
                     throw new ArgumentException("Can't create MaskProvider cause Mask property is NULL.");
-                _maskProvider = null;
                 _maskProvider = new MaskedTextProvider(Mask);
                 _maskProvider.Set(CleanText ?? string.Empty);
                 return _maskProvider;

@@ -10,28 +10,28 @@ using System.Windows.Media;
 
 namespace TORRADOR.ApplicationTemplate.Common.Controls
 {
+    /// <summary>
+    /// Wraps a RichTextBox. Formatting setters apply to the current selection, and
+    /// TextIsChanged reports edits since the last SetText. Selection formatting is read back
+    /// after mouse-up and navigation keys, raising PropertyChanged.
+    /// </summary>
     public partial class MyRichTextBox : System.Windows.Controls.UserControl, INotifyPropertyChanged
     {
-        /// <summary>
-        /// Wraps a RichTextBox. Formatting setters apply to the current selection, and
-        /// TextIsChanged reports edits since the last SetText. Selection formatting is read back
-        /// after mouse-up and navigation keys, raising PropertyChanged.
-        /// </summary>
         private FontFamily _selectedFont = null;
         private double? _selectedSize = null;
-        private bool? _IsItalic = null;
-        private bool? _IsBold = null;
+        private bool? _isItalic = null;
+        private bool? _isBold = null;
 
         private string _selectedColor = "Black";
 
-        #region Construcors
+        #region Constructors
 
         public MyRichTextBox()
         {
             InitializeComponent();
         }
 
-        #endregion Construcors
+        #endregion Constructors
 
         #region Text Controls
 
@@ -150,10 +150,10 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
         public bool? IsItalic
         {
-            get => _IsItalic;
+            get => _isItalic;
             set
             {
-                _IsItalic = value;
+                _isItalic = value;
                 _richTextBox.Focus();
                 // Both null and false give Normal; the same holds for IsBold.
                 _richTextBox.Selection.ApplyPropertyValue(TextElement.FontStyleProperty, value == true ? FontStyles.Italic : FontStyles.Normal);
@@ -162,10 +162,10 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
         public bool? IsBold
         {
-            get => _IsBold;
+            get => _isBold;
             set
             {
-                _IsBold = value;
+                _isBold = value;
                 _richTextBox.Focus();
                 _richTextBox.Selection.ApplyPropertyValue(TextElement.FontWeightProperty, value == true ? FontWeights.Bold : FontWeights.Normal);
             }
@@ -215,17 +215,17 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
             }
 
             bool isBold = _richTextBox.Selection.GetPropertyValue(TextElement.FontWeightProperty) is FontWeight fw && fw == FontWeights.Bold;
-            if (isBold != _IsBold)
+            if (isBold != _isBold)
             {
-                _IsBold = isBold;
+                _isBold = isBold;
                 RaisePropertyChanged("IsBold");
 
             }
 
             bool isItalic = _richTextBox.Selection.GetPropertyValue(TextElement.FontStyleProperty) is FontStyle fi && fi == FontStyles.Italic;
-            if (isItalic != _IsItalic)
+            if (isItalic != _isItalic)
             {
-                _IsItalic = isItalic;
+                _isItalic = isItalic;
                 RaisePropertyChanged("IsItalic");
             }
 
@@ -245,7 +245,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
                     var pVal = prop.GetValue(null, null);
                     if (pVal != null)
-                        if ((Color)pVal == (Color)color.Color)
+                        if ((Color)pVal == color.Color)
                             colorName = prop.Name;
                 }
 

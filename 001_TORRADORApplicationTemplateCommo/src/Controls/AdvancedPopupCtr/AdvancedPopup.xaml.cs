@@ -146,7 +146,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
                 if (_isOpen != value)
                 {
                     _isOpen = value;
-                    if (value == true)
+                    if (value)
                     {
                         // Every open resets the width to 300, so a width dragged with the thumb is
                         // lost after closing.
@@ -190,15 +190,15 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
         {
             if (this.Content != null)
             {
-                // This value is a width despite its name. When rotated, the thumb sits on the
-                // left, so the drag direction is inverted. For example, with ActualWidth 300 and a
-                // +20 drag, the result is 320, or 280 when rotated.
-                double height = treeColumn.ActualWidth + (IsRotated ? -e.HorizontalChange : e.HorizontalChange);
+                // When rotated, the thumb sits on the left, so the drag direction is inverted. For
+                // example, with ActualWidth 300 and a +20 drag, the result is 320, or 280 when
+                // rotated.
+                double width = treeColumn.ActualWidth + (IsRotated ? -e.HorizontalChange : e.HorizontalChange);
                 // Negative results are ignored because GridLength does not accept a negative
                 // value.
-                if (height >= 0)
+                if (width >= 0)
                 {
-                    treeColumn.Width = new GridLength(height);
+                    treeColumn.Width = new GridLength(width);
                 }
             }
         }
@@ -223,26 +223,26 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
             RotateTransform t = new RotateTransform();
             chkPin.LayoutTransform = t;
 
-            var anima = new DoubleAnimation();
+            var animation = new DoubleAnimation();
             if (this.IsPinActive)
             {
                 // Pinning forces the popup open so the shared column has a width to follow.
                 IsOpen = true;
                 this.ColumnToBind.SharedSizeGroup = SharedSizeGroup;
-                anima.From = 0;
-                anima.To = -45;
-                anima.Duration = new Duration(TimeSpan.FromMilliseconds(300));
-                anima.RepeatBehavior = new RepeatBehavior(1);
+                animation.From = 0;
+                animation.To = -45;
+                animation.Duration = new Duration(TimeSpan.FromMilliseconds(300));
+                animation.RepeatBehavior = new RepeatBehavior(1);
                 // The icon switches to the active image only after the 300 ms turn to -45 degrees
                 // finishes.
-                anima.Completed += animaReady;
-                t.BeginAnimation(RotateTransform.AngleProperty, anima);
+                animation.Completed += OnPinAnimationCompleted;
+                t.BeginAnimation(RotateTransform.AngleProperty, animation);
             }
             else
             {
                 this.ColumnToBind.SharedSizeGroup = null;
                 // Once unpinned, the bound column sizes to its own content again.
-                this.ColumnToBind.Width = new GridLength(0, GridUnitType.Auto);
+                this.ColumnToBind.Width = GridLength.Auto;
 
                 Image image = (Image)chkPin.Template.FindName("chkImage", chkPin);
                 // FindName returns null until the template has been applied.
@@ -250,12 +250,12 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
                 var uriSource = new Uri(@"pack://application:,,,/TORRADOR.ApplicationTemplate.Common;component/Resources/Images/Pin.png");
                 image.Source = new BitmapImage(uriSource);
 
-                anima.From = -45;
-                anima.To = 0;
-                anima.Duration = new Duration(TimeSpan.FromMilliseconds(300));
-                anima.RepeatBehavior = new RepeatBehavior(1);
-                anima.Completed += animaReady1;
-                t.BeginAnimation(RotateTransform.AngleProperty, anima);
+                animation.From = -45;
+                animation.To = 0;
+                animation.Duration = new Duration(TimeSpan.FromMilliseconds(300));
+                animation.RepeatBehavior = new RepeatBehavior(1);
+                animation.Completed += OnUnpinAnimationCompleted;
+                t.BeginAnimation(RotateTransform.AngleProperty, animation);
             }
         }
         private void PinChecked(object sender, RoutedEventArgs e)
@@ -263,7 +263,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
             refreshIsPinActive();
         }
 
-        private void animaReady(object sender, EventArgs eventArgs)
+        private void OnPinAnimationCompleted(object sender, EventArgs eventArgs)
         {
             Image image = (Image)chkPin.Template.FindName("chkImage", chkPin);
             if (image != null)
@@ -275,7 +275,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
             }
         }
 
-        private void animaReady1(object sender, EventArgs eventArgs)
+        private void OnUnpinAnimationCompleted(object sender, EventArgs eventArgs)
         {
             Image image = (Image)chkPin.Template.FindName("chkImage", chkPin);
             if (image != null)
@@ -295,7 +295,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
             ColumnDefinition firstGridMainColumn = mainGrid.ColumnDefinitions[0];
             ColumnDefinition secondGridMainColumn = mainGrid.ColumnDefinitions[1];
             int buttonColumn = Grid.GetColumn(button);
-            int popupColum = Grid.GetColumn(popupBorder);
+            int popupColumn = Grid.GetColumn(popupBorder);
 
             // The same ColumnDefinition objects are re-added, so treeColumn still refers to the
             // popup column after the swap.
@@ -303,7 +303,7 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
             mainGrid.ColumnDefinitions.Add(secondGridMainColumn);
             mainGrid.ColumnDefinitions.Add(firstGridMainColumn);
 
-            Grid.SetColumn(button, popupColum);
+            Grid.SetColumn(button, popupColumn);
             Grid.SetColumn(popupBorder, buttonColumn);
 
             GridLength col1 = FirstPopupgridColumn.Width;
@@ -311,9 +311,9 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls.AdvancedPopupCtr
             SecondPopupgridColumn.Width = col1;
 
             buttonColumn = Grid.GetColumn(BorderContent);
-            popupColum = Grid.GetColumn(popupThumb);
+            popupColumn = Grid.GetColumn(popupThumb);
 
-            Grid.SetColumn(BorderContent, popupColum);
+            Grid.SetColumn(BorderContent, popupColumn);
             Grid.SetColumn(popupThumb, buttonColumn);
         }
     }
