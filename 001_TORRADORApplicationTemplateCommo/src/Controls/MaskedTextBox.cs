@@ -245,8 +245,9 @@ namespace TORRADOR.ApplicationTemplate.Common.Controls
 
                 // Setting SelectionStart below to a new value raises SelectionChanged again, and
                 // this flag makes that nested call return at once.
-                _isSelectedChanged = SelectionStart != (start >= 0 ? start : nextPos);
-                SelectionStart = start >= 0 ? start : nextPos;
+                int caret = start >= 0 ? start : nextPos;
+                _isSelectedChanged = SelectionStart != caret;
+                SelectionStart = caret;
                 edPos = provider.FindEditPositionFrom(nextPos, false);
                 if (edPos == -1) edPos = 0;
                 // Records the ordinal of the nearest slot at or before the original caret. With
